@@ -210,7 +210,7 @@ namespace ChikenRace
 					{
 						orinNekoguruma.speed = orin.speed;
 					}
-					if (orinNimotsu.status == Nimotsu.Status.frow)
+					if (orinNimotsu.status == Nimotsu.Status.normal)
 					{
 						orinNimotsu.speed = orin.speed;
 					}
@@ -298,7 +298,7 @@ namespace ChikenRace
 					{
 						orinNekoguruma.speed = orin.speed;
 					}
-					if (orinNimotsu.status == Nimotsu.Status.frow)
+					if (orinNimotsu.status == Nimotsu.Status.normal)
 					{
 						orinNimotsu.speed = orin.speed;
 					}

@@ -11,7 +11,7 @@ namespace ChikenRace.Sprite.Effects
 		double drawPosY;
 		double drawPosX;
 		
-		public Hit(Effect ef)
+		public Hit(ChikenRace.Model.Effect.Effect ef)
 		{
 			InitializeComponent();
 			
