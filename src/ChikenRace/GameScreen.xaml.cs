@@ -32,8 +32,8 @@ namespace ChikenRace
 		private System.IO.Stream SoundSuwa;
 
 		/// <summary>
-		/// Frame budget checked by Check(); nothing in this file decrements it, so the GameOver
-		/// path from Check() depends on other code lowering it.
+		/// Frame budget: Update() lowers it by one each Gaming frame, and Check() ends the race
+		/// when it reaches 0.
 		/// </summary>
 		private int time = 12000;
 		private UInt64 frame;
@@ -348,6 +348,7 @@ namespace ChikenRace
 			}
 
 			this.frame++;
+			time--;
 		}
 
 

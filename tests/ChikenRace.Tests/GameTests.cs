@@ -1,4 +1,7 @@
+using System.Linq;
 using System.Windows;
+using System.Windows.Controls;
+using ChikenRace.Model.Characters;
 using Xunit;
 
 namespace ChikenRace.Tests
@@ -21,6 +24,120 @@ namespace ChikenRace.Tests
 			using (var game = new Session())
 			{
 				Assert.Contains("TextBlockHighScore TextBlock: 12,345", game.Do("show"));
+			}
+		}
+
+		/// <summary>Start, then hold the button for the given frames and let go.</summary>
+		static Session Race(int hold)
+		{
+			var game = new Session();
+			game.Do("click StartButton", "wait 60", "press", "wait " + hold, "release");
+			return game;
+		}
+
+		[Fact]
+		public void RaceStoppedShortOfTheCliffEndsOnTheGameOverPageWithTheBonus()
+		{
+			using (Session game = Race(84))
+			{
+				// 2,460 running, and 3,000 for stopping between 109 and 114
+				string page = game.Do("wait 500", "show");
+				Assert.StartsWith("page GameOver", page);
+				Assert.Contains("ScoreText TextBlock: 5,460", page);
+			}
+		}
+
+		[Fact]
+		public void RunningScoreFollowsTheSpeedTiers()
+		{
+			using (var game = new Session())
+			{
+				game.Do("click StartButton", "wait 60", "press", "wait 1");
+				GameScreen screen = GameScreen.Instance;
+				for (int frame = 0; frame < 100; frame++)
+				{
+					int before = screen.score;
+					game.Do("wait 1");
+					double speed = screen.orin.speed;
+					Assert.Equal(speed >= 5 ? 70 : speed > 4.5 ? 50 : speed > 1.5 ? 30 : 20, screen.score - before);
+				}
+				Assert.True(screen.orin.speed >= 5);
+			}
+		}
+
+		[Theory]
+		[InlineData(73, 237.99, "1,950")]   // 230 and beyond: no bonus
+		[InlineData(82, 137.12, "4,360")]   // 2000
+		[InlineData(85, 100.88, "6,550")]   // at the edge: 4000
+		public void StopBonusGrowsNearerTheCliff(int hold, double stop, string score)
+		{
+			using (Session game = Race(hold))
+			{
+				game.Do("wait 130");
+				Assert.Equal(Orin.Status.laststop, GameScreen.Instance.orin.Playerstatus);
+				Assert.Equal(stop, GameScreen.Instance.orin.position.X, 2);
+				Assert.Contains("ScoreText TextBlock: " + score, game.Do("wait 400", "show"));
+			}
+		}
+
+		[Fact]
+		public void PressingAgainWhileStoppingBrakesHarder()
+		{
+			using (Session game = Race(100))
+			{
+				game.Do("wait 5", "press", "wait 1");
+				double speed = GameScreen.Instance.orin.speed;
+				game.Do("wait 1");
+				Assert.Equal(speed - 0.09, GameScreen.Instance.orin.speed, 6);
+				Assert.Equal(Nimotsu.Status.isolate, GameScreen.Instance.orinNimotsu.status);
+				// held to the end, this race would have gone over the edge
+				Assert.Contains("ScoreText TextBlock: 6,600", game.Do("wait 600", "show"));
+			}
+		}
+
+		[Fact]
+		public void HoldingTooLongFallsOffTheCliffWithNoBonus()
+		{
+			using (Session game = Race(100))
+			{
+				GameScreen screen = GameScreen.Instance;
+				while (screen.orin.Playerstatus != Orin.Status.dropping)
+				{
+					game.Do("wait 1");
+				}
+				// the fall sound plays, and its element goes when it ends
+				Assert.Single(screen.LayoutRoot.Children.OfType<MediaElement>());
+				double y = screen.orin.position.Y;
+				game.Do("wait 30");
+				Assert.Empty(screen.LayoutRoot.Children.OfType<MediaElement>());
+				Assert.True(screen.orin.position.Y > y);
+				Assert.Equal(Nekoguruma.Status.dropping, screen.orinNekoguruma.status);
+				Assert.Contains("ScoreText TextBlock: 3,600", game.Do("wait 400", "show"));
+			}
+		}
+
+		[Fact]
+		public void FrameBudgetEndsARaceNobodyPlays()
+		{
+			using (var game = new Session())
+			{
+				game.Do("click StartButton", "wait 60");
+				Assert.StartsWith("page GameScreen", game.Do("wait 12059", "show"));
+				string page = game.Do("wait 1", "show");
+				Assert.StartsWith("page GameOver", page);
+				Assert.Contains("ScoreText TextBlock: 0", page);
+			}
+		}
+
+		[Theory]
+		[InlineData("click BtnToTitle")]
+		[InlineData("press 10 10")]
+		public void GameOverGoesBackToTheTitle(string action)
+		{
+			using (Session game = Race(20))
+			{
+				Assert.StartsWith("page GameOver", game.Do("wait 400", "show"));
+				Assert.StartsWith("page Title", game.Do(action, "show"));
 			}
 		}
 	}
