@@ -42,7 +42,7 @@ namespace ChikenRace
 
 				using (IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication())
 				{
-					using (IsolatedStorageFileStream fs = new IsolatedStorageFileStream(_fileName, FileMode.Open, store))
+					using (IsolatedStorageFileStream fs = new IsolatedStorageFileStream(_fileName, FileMode.OpenOrCreate, store))
 					{
 						using (StreamReader sr = new StreamReader(fs))
 						{

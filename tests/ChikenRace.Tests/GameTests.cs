@@ -140,5 +140,44 @@ namespace ChikenRace.Tests
 				Assert.StartsWith("page Title", game.Do(action, "show"));
 			}
 		}
+
+		[Fact]
+		public void BetterScoreIsKeptAcrossStartsAndOffersThePostingForm()
+		{
+			using (Session game = Race(84))
+			{
+				string page = game.Do("wait 500", "show");
+				Assert.Contains("TextName TextBox", page);
+				Assert.Contains("BtnSubmit Button: Submit", page);
+				Assert.Contains("BtnCancel Button: Cancel", page);
+				Assert.Contains("TextBlockScore TextBlock: 5460", page);
+				Assert.Contains("GameOver01Image Image", page);
+			}
+			Assert.Equal("5,460", StoredHighScore.Trim());
+			using (var game = new Session())
+			{
+				Assert.Contains("TextBlockHighScore TextBlock: 5,460", game.Do("show"));
+			}
+			using (Session game = Race(20))
+			{
+				string page = game.Do("wait 400", "show");
+				Assert.Contains("ScoreText TextBlock: 400", page);
+				Assert.DoesNotContain("HighScoreControl", page);
+			}
+			Assert.Equal("5,460", StoredHighScore.Trim());
+		}
+
+		[Fact]
+		public void AllClearAbove100000HidesTheGameOverPicture()
+		{
+			using (Session game = Race(20))
+			{
+				GameScreen.Instance.score = 100000;
+				string page = game.Do("wait 400", "show");
+				Assert.Contains("ScoreText TextBlock: 100,020", page);
+				Assert.DoesNotContain("GameOver01Image", page);
+				Assert.Contains("GameOver02Image Image", page);
+			}
+		}
 	}
 }
