@@ -27,14 +27,6 @@ namespace ChikenRace.Tests
 			}
 		}
 
-		/// <summary>Start, then hold the button for the given frames and let go.</summary>
-		static Session Race(int hold)
-		{
-			var game = new Session();
-			game.Do("click StartButton", "wait 60", "press", "wait " + hold, "release");
-			return game;
-		}
-
 		[Fact]
 		public void RaceStoppedShortOfTheCliffEndsOnTheGameOverPageWithTheBonus()
 		{

@@ -1,5 +1,7 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using System.IO.IsolatedStorage;
 using SilverlightHost;
 using Xunit;
@@ -33,6 +35,21 @@ namespace ChikenRace.Tests
 			return output.ToString();
 		}
 
+		/// <summary>
+		/// Lets frames pass, showing the page after each, until what is printed holds the text (for up
+		/// to ten seconds); returns what the last frame printed.
+		/// </summary>
+		public string WaitFor(string text)
+		{
+			var clock = Stopwatch.StartNew();
+			string said;
+			while (!(said = Do("wait 1", "show")).Contains(text) && clock.Elapsed.TotalSeconds < 10)
+			{
+				Thread.Sleep(5);
+			}
+			return said;
+		}
+
 		public void Dispose()
 		{
 			plugin.Do("quit");
@@ -50,9 +67,17 @@ namespace ChikenRace.Tests
 			StoredHighScore = null;
 		}
 
-		public void Dispose()
+		public virtual void Dispose()
 		{
 			StoredHighScore = saved;
+		}
+
+		/// <summary>Start, then hold the button for the given frames and let go.</summary>
+		protected static Session Race(int hold, string page = Plugin.DefaultPage)
+		{
+			var game = new Session(page);
+			game.Do("click StartButton", "wait 60", "press", "wait " + hold, "release");
+			return game;
 		}
 
 		protected static string StoredHighScore
