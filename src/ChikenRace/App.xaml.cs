@@ -50,7 +50,7 @@ namespace ChikenRace
 				string errorMsg = e.ExceptionObject.Message + e.ExceptionObject.StackTrace;
 				// Quotes and newlines are replaced so the message fits inside the JavaScript
 				// string literal passed to Eval.
-				errorMsg = errorMsg.Replace('"', '\'').Replace("\r\n", "\\n");
+				errorMsg = errorMsg.Replace('"', '\'').Replace("\r\n", "\\n").Replace("\n", "\\n");
 
 				HtmlPage.Window.Eval("throw new Error(\"Unhandled Error in Silverlight 2 Application " + errorMsg + "\");");
 			}

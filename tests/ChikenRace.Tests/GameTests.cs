@@ -171,5 +171,21 @@ namespace ChikenRace.Tests
 				Assert.Contains("GameOver02Image Image", page);
 			}
 		}
+
+		[Fact]
+		public void UnhandledErrorIsReportedToThePageOnOneLine()
+		{
+			// a stored high score that is not a number breaks the comparison at game over
+			StoredHighScore = "bad\"score\n";
+			using (Session game = Race(20))
+			{
+				string said = game.Do("wait 400");
+				string report = said.Substring(said.IndexOf("[page] "));
+				Assert.StartsWith("[page] throw new Error(\"Unhandled Error in Silverlight 2 Application ", report);
+				Assert.Contains("'bad'score'", report);
+				Assert.EndsWith("\");\n", report);
+				Assert.Equal(report.Length - 1, report.IndexOf('\n'));
+			}
+		}
 	}
 }
