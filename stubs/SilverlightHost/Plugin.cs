@@ -32,11 +32,9 @@ namespace SilverlightHost
 		public static void Main(string[] args)
 		{
 			var plugin = new Plugin(args.Length > 0 ? args[0] : DefaultPage);
-			string line;
-			while ((line = Console.ReadLine()) != null && plugin.Do(line))
+			while (plugin.Do(Console.ReadLine() ?? "quit"))
 			{
 			}
-			plugin.Do("quit");
 		}
 
 		UIElement Page => ((UserControl)app.RootVisual).Content;
