@@ -17,11 +17,12 @@ namespace ChikenRace.Tests
 		readonly StringWriter output = new StringWriter();
 		readonly Plugin plugin;
 
-		public Session(string page = Plugin.DefaultPage, int frameRate = 10000)
+		/// <summary>Frames pass as fast as the machine runs them, rather than 60 a second.</summary>
+		public Session(string page = Plugin.DefaultPage)
 		{
 			Console.SetOut(output);
 			plugin = new Plugin(page);
-			System.Windows.Application.Current.Host.Settings.MaxFrameRate = frameRate;
+			System.Windows.Application.Current.Host.Settings.MaxFrameRate = 10000;
 		}
 
 		/// <summary>Carries out the lines and returns what they printed.</summary>
