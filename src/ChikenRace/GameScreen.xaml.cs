@@ -383,8 +383,8 @@ namespace ChikenRace
 					//過去記録との照合
 					uint currentScore = (uint)score;
 					// The stored high score is text with thousands separators, as written with
-					// "N0" below, so it is parsed with AllowThousands.
-					uint highestScore = uint.Parse(HighScore._highestScore, System.Globalization.NumberStyles.AllowThousands);
+					// "N0" below, so it is parsed with AllowThousands in the invariant culture.
+					uint highestScore = uint.Parse(HighScore._highestScore, System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture);
 					if (currentScore > highestScore)
 					{
 						// Saved in the same "N0" invariant-culture form that the parse above

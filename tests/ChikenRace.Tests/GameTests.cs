@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -150,12 +151,17 @@ namespace ChikenRace.Tests
 			{
 				Assert.Contains("TextBlockHighScore TextBlock: 5,460", game.Do("show"));
 			}
+			// the stored score is read back the same where the thousands separator is not a comma
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 			using (Session game = Race(20))
 			{
 				string page = game.Do("wait 400", "show");
+				Assert.StartsWith("page GameOver", page);
 				Assert.Contains("ScoreText TextBlock: 400", page);
 				Assert.DoesNotContain("HighScoreControl", page);
 			}
+			CultureInfo.CurrentCulture = culture;
 			Assert.Equal("5,460", StoredHighScore.Trim());
 		}
 
