@@ -77,6 +77,7 @@ namespace GameHelper
 			string postdata =
 	        	string.Format("name={0}&score={1}&mode=regist&hoge=RANKING_KEY_PLACEHOLDER",
 	        	HttpUtility.UrlEncode(name), score);
+		        IsPosting = true;
 		        client.UploadStringAsync(new Uri(cginame, UriKind.Relative), "POST", postdata);
 		}
 		
@@ -84,6 +85,11 @@ namespace GameHelper
 		{
 			string postdata =
 	        	string.Format("hoge=RANKING_KEY_PLACEHOLDER");
+		        if (IsPosting)
+		        {
+		        	return;
+		        }
+		        IsPosting = true;
 		        client.UploadStringAsync(new Uri(cginame, UriKind.Relative), "POST", postdata);
 		}
 

@@ -48,7 +48,8 @@ namespace System.Net
 
 	/// <summary>
 	/// A relative address is taken against the page the application came from; the completion is
-	/// raised through the dispatcher, as cancelled when CancelAsync came first.
+	/// raised through the dispatcher, as cancelled when CancelAsync came first. One request at a time,
+	/// as in Silverlight: another started before the completion throws.
 	/// </summary>
 	public class WebClient
 	{
@@ -60,6 +61,10 @@ namespace System.Net
 
 		public void UploadStringAsync(Uri address, string method, string data)
 		{
+			if (pending != null)
+			{
+				throw new NotSupportedException("WebClient does not support concurrent I/O operations.");
+			}
 			pending = new CancellationTokenSource();
 			Send(new Uri(Application.Current.Host.Source, address), method, data, pending);
 		}
@@ -89,6 +94,7 @@ namespace System.Net
 			Deployment.Current.Dispatcher.BeginInvoke(() =>
 			{
 				bool cancelled = cancel.IsCancellationRequested;
+				pending = null;
 				UploadStringCompleted?.Invoke(this, new UploadStringCompletedEventArgs(cancelled ? null : result, cancelled ? null : error, cancelled));
 			});
 		}

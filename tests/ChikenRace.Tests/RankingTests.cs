@@ -63,7 +63,8 @@ namespace ChikenRace.Tests
 			using (var game = new Session(Page))
 			{
 				Assert.DoesNotContain("DataGridRanking", game.Do("show"));
-				game.Do("click HighScoreButton");
+				// a second click while the first request is on its way sends nothing more
+				Assert.Equal("", game.Do("click HighScoreButton", "click HighScoreButton", "wait 1"));
 				Assert.Contains("Rank=1 Score=9,999 Name=Bob\n    Rank=2 Score=12 Name=Carol", game.WaitFor("Name=Carol"));
 				Assert.DoesNotContain("DataGridRanking", game.Do("click ButtonClose", "show"));
 			}
