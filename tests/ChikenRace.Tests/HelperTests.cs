@@ -55,6 +55,9 @@ namespace ChikenRace.Tests
 			Assert.False(CollisionHelper.IsHit(segment, Circle(3, 8, 5)));
 			Assert.True(CollisionHelper.IsHit(segment, Circle(16, 0, 5)));
 			Assert.False(CollisionHelper.IsHit(Circle(-18, 0, 5), segment));
+			segment.position = new Point(0, 30);
+			Assert.True(CollisionHelper.IsHit(segment, Circle(3, 36, 5)));
+			Assert.False(CollisionHelper.IsHit(segment, Circle(3, 6, 5)));
 			var point = new CollisionSegment(null) { width = 2 };
 			Assert.True(CollisionHelper.IsHit(Circle(0, 7, 5), point));
 		}

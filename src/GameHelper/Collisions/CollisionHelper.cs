@@ -25,7 +25,7 @@ namespace GameHelper.Collisions
 			//当たり判定を行わない
 			if (a.IsToCheck == false || b.IsToCheck == false)
 			{
-				return false;
+				return (b.next != null && IsHit(a, b.next)) || (a.next != null && IsHit(a.next, b));
 			}
 
 

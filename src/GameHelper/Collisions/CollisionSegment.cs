@@ -15,11 +15,11 @@ namespace GameHelper.Collisions
 		
 		public void GetEdgePoints(out Point p1, out Point p2)
 		{
-			Point ownerpos = new Point(0d, 0d);
+			Point ownerpos = position;
 
 			if (Owner != null)
 			{
-				ownerpos = Owner.position;
+				ownerpos = new Point(position.X + Owner.position.X, position.Y + Owner.position.Y);
 			}
 
 			p1 = new Point();
