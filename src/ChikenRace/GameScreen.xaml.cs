@@ -77,6 +77,8 @@ namespace ChikenRace
 		Point LastMousePosition = new Point(0, 0);
 		Point CurrentMousePosition = new Point(0, 0);
 
+		bool okuFallPlayed = false;
+
 		double wind = 0;
 		const double windMax = 0.7;         //風のMax値。未使用
 		public const double maxSpeed = 6.0d;
@@ -317,9 +319,12 @@ namespace ChikenRace
 			{
 				okuNekoguruma.status = Nekoguruma.Status.dropping;
 				okuNimotsu.status = Nimotsu.Status.dropping;
-				// Plays on every frame oku stays in dropping, each call creating a new
-				// MediaElement.
-				Instance.Play(SETYPE.Fall);
+				// Plays once, on the first frame oku is dropping.
+				if (!okuFallPlayed)
+				{
+					okuFallPlayed = true;
+					Instance.Play(SETYPE.Fall);
+				}
 			}
 			else
 			{
@@ -564,7 +569,7 @@ namespace ChikenRace
 					break;
 			}
 			// A new MediaElement per sound lets several effects overlap; each is removed from
-			// LayoutRoot when it ends.
+			// LayoutRoot when it ends or fails.
 			MediaElement me = new MediaElement();
 			me.Volume = 0.3;
 			me.SetSource(ss);
@@ -577,6 +582,7 @@ namespace ChikenRace
 
 		void me_MediaFailed(object sender, ExceptionRoutedEventArgs e)
 		{
+			LayoutRoot.Children.Remove(sender as MediaElement);
 		}
 
 		void me_MediaEnded(object sender, RoutedEventArgs e)
