@@ -37,7 +37,7 @@ namespace ChikenRace.Model.Characters
             position.X -= speed;
 
             // Status only ever changes to dropping; nothing here returns it to normal.
-            if (position.X < 99)
+            if (position.X < GameScreen.dropLine)
             {
                 status = Status.dropping;
             }

@@ -41,7 +41,7 @@ namespace ChikenRace.Model.Characters
 
             // Status only ever changes to dropping, so it stays that way for the rest of the
             // object's life.
-            if (position.X < 99)
+            if (position.X < GameScreen.dropLine)
             {
                 status = Status.dropping;
             }

@@ -55,9 +55,9 @@ namespace ChikenRace.Model.Characters
             position.X -= speed;
             // Unlike the other objects, Oku is clamped at x = 99 and stops instead of falling. The
             // setter also resets substatus on every frame spent at the edge.
-            if (position.X < 99)
+            if (position.X < GameScreen.dropLine)
             {
-                position.X = 99;
+                position.X = GameScreen.dropLine;
                 Playerstatus = Status.stopping;
             }
             if (Playerstatus != Status.firstStop && Playerstatus != Status.stopping)

@@ -45,7 +45,7 @@ namespace ChikenRace.Model.Characters
             }
             // Past x = 99 the object starts dropping. The status check makes the switch and the
             // fall sound happen only once.
-            if (position.X < 99 && Playerstatus != Status.dropping)
+            if (position.X < GameScreen.dropLine && Playerstatus != Status.dropping)
             {
                 Playerstatus = Status.dropping;
                 GameScreen.Instance.Play(GameScreen.SETYPE.Fall);
