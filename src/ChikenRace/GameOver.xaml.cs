@@ -15,7 +15,7 @@ namespace ChikenRace
 		{
 			set { 
 				score = value;
-				ScoreText.Text = ScoreText.Text = string.Format("{0}", value.ToString("N0", CultureInfo.InvariantCulture));
+				ScoreText.Text = string.Format("{0}", value.ToString("N0", CultureInfo.InvariantCulture));
 			}
 		}
 		public GameOver(FrameworkElement parent)
