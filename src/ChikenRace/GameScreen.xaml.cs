@@ -150,7 +150,7 @@ namespace ChikenRace
 			status = Status.Start;
 		}
 
-		void ToBeGamimg()
+		void ToBeGaming()
 		{
 			substatus = 0;
 			status = Status.Gaming;
@@ -418,7 +418,7 @@ namespace ChikenRace
 				// Gaming starts on the 60th Start frame; InitializeCharacters ran on frame 0.
 				if (substatus == 60)
 				{
-					ToBeGamimg();
+					ToBeGaming();
 				}
 			}
 
