@@ -154,14 +154,20 @@ namespace ChikenRace.Tests
 			// the stored score is read back the same where the thousands separator is not a comma
 			CultureInfo culture = CultureInfo.CurrentCulture;
 			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-			using (Session game = Race(20))
+			try
 			{
-				string page = game.Do("wait 400", "show");
-				Assert.StartsWith("page GameOver", page);
-				Assert.Contains("ScoreText TextBlock: 400", page);
-				Assert.DoesNotContain("HighScoreControl", page);
+				using (Session game = Race(20))
+				{
+					string page = game.Do("wait 400", "show");
+					Assert.StartsWith("page GameOver", page);
+					Assert.Contains("ScoreText TextBlock: 400", page);
+					Assert.DoesNotContain("HighScoreControl", page);
+				}
 			}
-			CultureInfo.CurrentCulture = culture;
+			finally
+			{
+				CultureInfo.CurrentCulture = culture;
+			}
 			Assert.Equal("5,460", StoredHighScore.Trim());
 		}
 
